@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DontDestroyOnLoad : MonoBehaviour {
+	
+	void Start () {
+			
+		// Keeps this component across scene loads.
+		DontDestroyOnLoad( this );
+	}
+
+}

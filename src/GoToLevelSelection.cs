@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Hides the game camera and waits for unused assets to unload, then collects garbage and loads
+/// LevelSelection once.
+/// </summary>
+public class GoToLevelSelection : MonoBehaviour {
+	private AsyncOperation freeResources;
+	private bool checkFreeAssets = true;
+
+	void Start () {
+		StaticManager.gameCameraObject.SetActiveRecursively(false);
+		freeResources = Resources.UnloadUnusedAssets();
+	}
+	
+	void Update () {
+		if (this.checkFreeAssets == true && this.freeResources.isDone) {
+			this.checkFreeAssets = false;
+			System.GC.Collect(System.GC.MaxGeneration, System.GCCollectionMode.Optimized);
+			Application.LoadLevel("LevelSelection");
+		}
+	}	
+}
