@@ -1,0 +1,1 @@
+public enum GameState {menu, launch, start, run, falling, render, loadScene}

@@ -1,0 +1,1 @@
+public enum GameType {adventure, racing, survival, mathematical}

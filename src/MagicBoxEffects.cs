@@ -1,0 +1,1 @@
+public enum MagicBoxEffects {CrazyMode, Invencible, Velocity, EnergyGain, Blind, EyeBird}
