@@ -124,8 +124,7 @@ public class GameCamera : MonoBehaviour {
 		getReferences();
 		gameManagerScript.addChangeState(new delegateChangeState(changeState));
 		float fullCircleInRadians=6.2831855f;
-		// Index 359 stays zero, so an angle that truncates to 359 gives sin and cos of 0.
-		for(int d=0;d<359;d++) {
+		for(int d=0;d<360;d++) {
 			float dEnRadianes=d*fullCircleInRadians/360;
 			sin[d]=Mathf.Sin(dEnRadianes);
 			cos[d]=Mathf.Cos(dEnRadianes);

@@ -422,6 +422,7 @@ public class GameSelection : MonoBehaviour {
 					break;
 				case 2:
 					StaticManager.gameManagerScript.selectGameType(GameType.survival);
+					StaticManager.gameManagerScript.changeState(GameState.loadScene);
 					// Survival and maths both go through Preload, so the game type must be set
 					// first.
 					Application.LoadLevel("Preload");

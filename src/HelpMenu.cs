@@ -91,23 +91,23 @@ public class HelpMenu : MonoBehaviour
 				//change the bool to true
 				if (StaticManager.gameManagerScript.gameType == GameType.adventure && DataManager.getShowHelpAtAdventure())
 					DataManager.setShowHelpAtAdventure(false);
-				else
+				else if (StaticManager.gameManagerScript.gameType == GameType.adventure)
 					DataManager.setShowHelpAtAdventure(true);
 
 				// For the current mode each of these blocks toggles its show-help flag.
 				if (StaticManager.gameManagerScript.gameType == GameType.racing && DataManager.getShowHelpAtRacing())
 					DataManager.setShowHelpAtRacing(false);
-				else
+				else if (StaticManager.gameManagerScript.gameType == GameType.racing)
 					DataManager.setShowHelpAtRacing(true);
 
 				if (StaticManager.gameManagerScript.gameType == GameType.survival && DataManager.getShowHelpAtSurvival())
 					DataManager.setShowHelpAtSurvival(false);
-				else
+				else if (StaticManager.gameManagerScript.gameType == GameType.survival)
 					DataManager.setShowHelpAtSurvival(true);
 
 				if (StaticManager.gameManagerScript.gameType == GameType.mathematical && DataManager.getShowHelpAtMaths())
 					DataManager.setShowHelpAtMaths(false);
-				else
+				else if (StaticManager.gameManagerScript.gameType == GameType.mathematical)
 					DataManager.setShowHelpAtMaths(true);
 			}
 			//text button

@@ -489,9 +489,7 @@ public class Spinning : MonoBehaviour, FloorColliderInterface
 	private void lunarGravity() {
 		if (autoLunarGravity) {
 			doingLunarGravity = true;
-			// The float Random.Range with bounds 0 and 3 can return 3.0 itself, which casts to
-			// index 3.
-			lastLunarGravityHigth = lunarGravityHeigth[(int)UnityEngine.Random.Range(0f, 3f)];
+			lastLunarGravityHigth = lunarGravityHeigth[UnityEngine.Random.Range(0, 3)];
 			// This starts a loop: rise with updateLunarGravity, then returnLunarGravity descends,
 			// and its oncomplete calls lunarGravity again. Clearing autoLunarGravity ends the loop
 			// at the next cycle.
