@@ -367,7 +367,7 @@ public static class Scenes
 		Add<Cactus>(Obj("Cactus", null, 1, 0, 7)).cactusFlower = Obj("CactusFlower", GameObject.Find("Cactus"));
 		Add<Mask>(Obj("Mask", null, 3, 0, 7));
 		Add<Parabolic>(Obj("Parabolic", null, 5, 0, 7));
-		GameObject tree = Obj("Tree", null, 0.5f, 6, 0.5f);
+		GameObject tree = Obj("Tree", null, 3.5f, 6, 0.5f);
 		Add<RaycastShadow>(tree).shadowPlane = Obj("TreeShadow");
 		GameObject sky = Obj("Sky");
 		Add<MeshFilter>(sky);

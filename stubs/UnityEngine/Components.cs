@@ -36,6 +36,14 @@ namespace UnityEngine
 		public float GetFloat(string property) { float v; return floats.TryGetValue(property, out v) ? v : 0; }
 		public void SetTexture(string property, Texture value) { textures[property] = value; }
 		public Texture GetTexture(string property) { Texture t; return textures.TryGetValue(property, out t) ? t : null; }
+		internal Material Instance()
+		{
+			Material copy = (Material)MemberwiseClone();
+			copy.floats = new Dictionary<string, float>(floats);
+			copy.textures = new Dictionary<string, Texture>(textures);
+			copy.name = name + " (Instance)";
+			return copy;
+		}
 	}
 
 	public class Mesh : Object
@@ -57,8 +65,14 @@ namespace UnityEngine
 	{
 		Material sharedMat;
 		public bool enabled = true;
-		public Material sharedMaterial { get { if (sharedMat == null) sharedMat = new Material { name = gameObject.name }; return sharedMat; } set { sharedMat = value; } }
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+		bool instanced;
+		public Material sharedMaterial { get { if (sharedMat == null) sharedMat = new Material { name = gameObject.name }; return sharedMat; } set { sharedMat = value; instanced = false; } }
+		// As in Unity, the first read of material gives this renderer its own copy of the shared one.
+		public Material material
+		{
+			get { if (!instanced) { sharedMat = sharedMaterial.Instance(); instanced = true; } return sharedMat; }
+			set { sharedMaterial = value; }
+		}
 	}
 
 	public class MeshRenderer : Renderer { }
