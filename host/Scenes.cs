@@ -453,8 +453,9 @@ public static class Scenes
 	{
 		Tileset("Tileset", "lunarNormal");
 		Floor("Floor", "Tileset", new[] { 0 });
-		GameObject managerObject = Obj("MathsManager");
+		// The diamond's Start runs before the manager's, which hides it.
 		Diamond diamond = Diamond("YellowDiamond", true, null, 11, 15);
+		GameObject managerObject = Obj("MathsManager");
 		MathsManager manager = Add<MathsManager>(managerObject);
 		manager.yellowDiamond = diamond.gameObject;
 		manager.operands = Enumerable.Range(0, 4).Select(i => Box("Operand" + i, managerObject, -1, 5 + 2 * i)).ToArray();

@@ -28,7 +28,7 @@ public abstract class GameTest
 	protected float Energy { get { return Top.getCurrentEnergy(); } }
 	protected string Scene { get { return Engine.loadedLevelName; } }
 
-	protected void NoErrors() { Assert.Empty(Engine.errors); }
+	protected void NoErrors() { Assert.True(Engine.errors.Count == 0, string.Join("\n", Engine.errors)); }
 
 	/// <summary>What the last frame drew, as the host's show command prints it.</summary>
 	protected List<string> Shown()
