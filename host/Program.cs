@@ -120,7 +120,7 @@ public static class Host
 		else
 		{
 			Vector3 point = ball.transform.position - new Vector3(0, ball.GetComponent<MeshFilter>().mesh.bounds.size.y / 2 * ball.transform.localScale.y, 0);
-			Collision onObject = Hit(point, other, ballCollider), onBall = Hit(point, ballCollider, other);
+			Collision onObject = Hit(point, ballCollider), onBall = Hit(point, other);
 			foreach (string message in enter ? new[] { "OnCollisionEnter", "OnCollisionStay" } : new[] { "OnCollisionExit" })
 			{
 				foreach (Component c in go.GetComponents<Component>()) Engine.Send(c, message, onObject);
@@ -130,11 +130,10 @@ public static class Host
 		Frames(1);
 	}
 
-	static Collision Hit(Vector3 point, Collider self, Collider other)
+	static Collision Hit(Vector3 point, Collider other)
 	{
 		Vector3 velocity = StaticManager.superSphereRigidbody.velocity;
-		return new Collision { collider = other, relativeVelocity = velocity,
-			contacts = new[] { new ContactPoint { point = point, normal = Vector3.up, thisCollider = self, otherCollider = other } } };
+		return new Collision { relativeVelocity = velocity, contacts = new[] { new ContactPoint { point = point, otherCollider = other } } };
 	}
 
 	static void Show()

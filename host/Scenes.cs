@@ -299,7 +299,6 @@ public static class Scenes
 		if (world == 2) Add<ChangeFloorNames>(Obj("ChangeFloorNames")).prefabName = "Tileset";
 		GameObject floor = Floor("Floor", "Tileset", new[] { 0, 1, 2, 3, 4, -1 });
 		GameObject block = Obj("Block", Obj("Blocks", floor));
-		block.transform.localScale = new Vector3(1, 1, 1);
 		Add<floorElevation>(block);
 		Collide<BoxCollider>(block);
 

@@ -82,5 +82,14 @@ public abstract class GameTest
 		Assert.Equal(GameState.run, Game.gameState);
 	}
 
+	/// <summary>From the main menu, presses buy in the full version offer, the store simulator set to answer as given.</summary>
+	protected void Buy(PurchaseResponse answer)
+	{
+		Press("buyStyle");
+		Run("seconds 2");
+		StaticManager.purchaseManager.purchaseResponse = answer;
+		Press("buyStyle");
+	}
+
 	protected void Touch(params string[] names) { foreach (string n in names) Run("touch " + n); }
 }

@@ -101,9 +101,7 @@ public class MenuTests : GameTest
 	public void BuyingAnswersUnpaidAndTheGameStaysLite()
 	{
 		Menu();
-		Press("buyStyle");
-		Run("seconds 2");
-		Press("buyStyle");
+		Buy(default(PurchaseResponse));
 		Assert.Contains("info \"Purchase failed\"", lines);
 		Assert.True(Game.liteVersion);
 		Assert.Equal(1, PlayerPrefs.GetInt("LITE_VERSION", 1));

@@ -80,10 +80,7 @@ public class SaveTests : GameTest
 	public void OnlyATestsOwnCallMakesThePurchaseSucceedAndUnlicensedFullGoesBackToLite()
 	{
 		Menu();
-		Press("buyStyle");
-		Run("seconds 2");
-		StaticManager.purchaseManager.purchaseResponse = PurchaseResponse.Succeeded;
-		Press("buyStyle");
+		Buy(PurchaseResponse.Succeeded);
 		Assert.Contains("info \"Purchase succeeded. Thank you!\"", lines);
 		Assert.False(Game.liteVersion);
 		Assert.Equal(0, PlayerPrefs.GetInt("LITE_VERSION", 1));
@@ -102,10 +99,7 @@ public class SaveTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("YELLOW_DIAMONDS_WORLD_1_LEVEL_2", 0));
 
 		Run("seconds 3");
-		Press("buyStyle");
-		Run("seconds 2");
-		StaticManager.purchaseManager.purchaseResponse = PurchaseResponse.Succeeded;
-		Press("buyStyle");
+		Buy(PurchaseResponse.Succeeded);
 		Assert.False(Game.liteVersion);
 		Assert.Equal(2, PlayerPrefs.GetInt("YELLOW_DIAMONDS_WORLD_2_LEVEL_3", 0));
 		Assert.Equal(33, PlayerPrefs.GetFloat("RACING_BEST_C6", 0));
@@ -116,10 +110,7 @@ public class SaveTests : GameTest
 	public void CancelledPurchaseSaysSoAndStaysLite()
 	{
 		Menu();
-		Press("buyStyle");
-		Run("seconds 2");
-		StaticManager.purchaseManager.purchaseResponse = PurchaseResponse.Cancelled;
-		Press("buyStyle");
+		Buy(PurchaseResponse.Cancelled);
 		Assert.Contains("info \"Purchase cancelled\"", lines);
 		Assert.True(Game.liteVersion);
 	}
@@ -147,8 +138,8 @@ public class RuleTests : GameTest
 		Press("ticStyle");
 		Assert.Equal(0, PlayerPrefs.GetInt("SHOW_HELP_ADVENTURE", 1));
 		Assert.Equal(0, PlayerPrefs.GetInt("SHOW_HELP_RACING", 1));
-		Assert.False(PlayerPrefs.HasKey("SHOW_HELP_SURVIVAL"));
-		Assert.False(PlayerPrefs.HasKey("SHOW_HELP_MATHS"));
+		Assert.Equal(7, PlayerPrefs.GetInt("SHOW_HELP_SURVIVAL", 7));
+		Assert.Equal(7, PlayerPrefs.GetInt("SHOW_HELP_MATHS", 7));
 		Press("ticStyle");
 		Assert.Equal(1, PlayerPrefs.GetInt("SHOW_HELP_ADVENTURE", 0));
 		Assert.Equal(0, PlayerPrefs.GetInt("SHOW_HELP_RACING", 1));

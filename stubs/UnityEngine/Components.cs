@@ -33,7 +33,6 @@ namespace UnityEngine
 		public Vector2 mainTextureScale = new Vector2(1, 1);
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetFloat(string property, float value) { floats[property] = value; }
-		public float GetFloat(string property) { float v; return floats.TryGetValue(property, out v) ? v : 0; }
 		public void SetTexture(string property, Texture value) { textures[property] = value; }
 		public Texture GetTexture(string property) { Texture t; return textures.TryGetValue(property, out t) ? t : null; }
 		internal Material Instance()
@@ -77,7 +76,7 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public Color backgroundColor;
 		public bool orthographic;
@@ -105,7 +104,7 @@ namespace UnityEngine
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z)); }
 	}
 
-	public class Light : Behaviour
+	public class Light : Component
 	{
 		public float intensity = 1;
 	}
@@ -115,11 +114,10 @@ namespace UnityEngine
 		public float length = 1;
 	}
 
-	public class AudioSource : Behaviour
+	public class AudioSource : Component
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop;
 		public bool isPlaying;
 		public void Play() { isPlaying = true; if (clip != null) Engine.Emit("sound " + clip.name); }
 		public void Stop() { isPlaying = false; }
@@ -129,7 +127,7 @@ namespace UnityEngine
 
 	public class AnimationClip : Object { }
 
-	public class Animation : Behaviour
+	public class Animation : Component
 	{
 		public AnimationClip clip = new AnimationClip();
 		public bool isPlaying;
@@ -148,7 +146,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity;
 		public float drag, angularDrag = 0.05f, mass = 1, maxAngularVelocity = 7;
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
@@ -167,7 +165,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public bool enabled = true;
 		protected virtual Bounds localBounds { get { return new Bounds(Vector3.zero, Vector3.one); } }
 
 		public Bounds bounds
@@ -205,16 +202,14 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
+		public Vector3 point;
+		public Collider otherCollider;
 	}
 
 	public class Collision
 	{
 		public ContactPoint[] contacts = new ContactPoint[0];
 		public Vector3 relativeVelocity;
-		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public struct RaycastHit
@@ -237,7 +232,7 @@ namespace UnityEngine
 				foreach (Collider c in go.GetComponents<Collider>())
 				{
 					float d;
-					if (c.enabled && c.bounds.IntersectRay(origin, direction, out d) && d <= distance && d < hit.distance)
+					if (c.bounds.IntersectRay(origin, direction, out d) && d <= distance && d < hit.distance)
 						hit = new RaycastHit { point = origin + direction * d, distance = d, collider = c };
 				}
 			}

@@ -31,8 +31,7 @@ namespace UnityEngine
 
 		public static string loadedLevelName;
 		public static Dictionary<string, Object> resources = new Dictionary<string, Object>();
-		/// <summary>Lines the game produces as they happen: scene, sound, url, print, error.</summary>
-		public static List<string> log = new List<string>();
+		/// <summary>Where the lines the game produces as they happen go: scene, sound, url, print, error.</summary>
 		public static Action<string> output;
 		public static List<string> errors = new List<string>();
 		/// <summary>What the last frame's OnGUI calls drew.</summary>
@@ -43,7 +42,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			objects.Clear(); pendingDestroy.Clear(); coroutines.Clear(); scenes.Clear(); resources.Clear();
-			log.Clear(); errors.Clear(); gui.Clear();
+			errors.Clear(); gui.Clear();
 			pendingLevel = null; loadedLevelName = null; deferAwake = 0;
 			time = unscaledTime = fixedTime = 0; deltaTime = 0; timeScale = 1; frameCount = 0;
 			Input.Reset();
@@ -54,7 +53,6 @@ namespace UnityEngine
 
 		public static void Emit(string line)
 		{
-			log.Add(line);
 			if (output != null) output(line);
 		}
 
@@ -151,7 +149,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (go.activeSelf && !go.destroyed)
 					foreach (Component c in go.components.ToArray())
-						if (c.awoken && !c.destroyed && go.activeSelf && !go.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled))
+						if (c.awoken && !c.destroyed && go.activeSelf && !go.destroyed)
 							yield return c;
 		}
 
@@ -192,8 +190,6 @@ namespace UnityEngine
 			DestroyPending();
 			if (pendingLevel != null) SwitchLevel();
 		}
-
-		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 
 		static void DestroyPending()
 		{

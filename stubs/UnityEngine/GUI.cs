@@ -26,14 +26,14 @@ namespace UnityEngine
 	public class GUIStyle
 	{
 		public string name = "";
-		public GUIStyleState normal = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState(), hover = new GUIStyleState();
+		public GUIStyleState normal = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
 		public TextAnchor alignment;
 		public Font font;
 
 		internal GUIStyle Clone()
 		{
 			GUIStyle s = (GUIStyle)MemberwiseClone();
-			s.normal = Copy(normal); s.active = Copy(active); s.focused = Copy(focused); s.hover = Copy(hover);
+			s.normal = Copy(normal); s.active = Copy(active); s.focused = Copy(focused);
 			return s;
 		}
 

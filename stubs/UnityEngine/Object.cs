@@ -136,19 +136,14 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 	}
 
-	public class Behaviour : Component
-	{
-		public bool enabled = true;
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == (object)this); }
 		public static new void print(object message) { Object.print(message); }
 	}
 
-	public sealed class Transform : Component, IEnumerable
+	public sealed class Transform : Component
 	{
 		internal Transform parentTransform;
 		internal List<Transform> children = new List<Transform>();
@@ -168,9 +163,6 @@ namespace UnityEngine
 				position = p; rotation = r;
 			}
 		}
-
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-		public int childCount { get { return children.Count; } }
 
 		public Matrix4x4 localToWorldMatrix
 		{
@@ -195,9 +187,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
 		public void Translate(Vector3 translation) { position = position + rotation * translation; }

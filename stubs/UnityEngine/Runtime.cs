@@ -15,9 +15,7 @@ namespace UnityEngine
 		public static float time { get { return (float)Engine.time; } }
 		public static float deltaTime { get { return Engine.deltaTime; } }
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
-		public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
 		public static float unscaledDeltaTime { get { return Engine.frameTime; } }
-		public static int frameCount { get { return Engine.frameCount; } }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -28,7 +26,7 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Space, Escape, Return, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { None, Space, Escape }
 
 	public static class Input
 	{
@@ -90,7 +88,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static string loadedLevelName { get { return Engine.loadedLevelName; } }
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { Engine.RequestLevel(name); return new AsyncOperation(Engine.frameCount + 1); }
 		public static void OpenURL(string url) { Engine.Emit("url " + url); }
@@ -118,12 +115,9 @@ namespace UnityEngine
 		static string file { get { return Environment.GetEnvironmentVariable("PLAYERPREFS_FILE"); } }
 
 		public static int GetInt(string key, int defaultValue) { int v; return ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static void SetInt(string key, int value) { ints[key] = value; }
 		public static float GetFloat(string key, float defaultValue) { float v; return floats.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
 		public static void SetFloat(string key, float value) { floats[key] = value; }
-		public static bool HasKey(string key) { return ints.ContainsKey(key) || floats.ContainsKey(key); }
 		public static void DeleteAll() { ints.Clear(); floats.Clear(); }
 
 		public static void Save()
