@@ -40,10 +40,10 @@ public abstract class GameTest
 
 	protected bool Showing(string name) { return Shown().Any(l => l.StartsWith("button " + name + " at ") || l.StartsWith("texture " + name + " at ") || l.StartsWith("sprite " + name + " at ")); }
 
-	/// <summary>Clicks the button the screen shows under that name.</summary>
+	/// <summary>Clicks the button or HUD sprite the screen shows under that name.</summary>
 	protected void Press(string button)
 	{
-		string line = Shown().FirstOrDefault(l => l.StartsWith("button " + button + " at "));
+		string line = Shown().FirstOrDefault(l => l.StartsWith("button " + button + " at ") || l.StartsWith("sprite " + button + " at "));
 		Assert.True(line != null, "no button " + button + " on screen in " + Scene);
 		string[] w = line.Split(' ');
 		Run("click " + w[3] + " " + w[4]);

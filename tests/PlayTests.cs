@@ -142,7 +142,7 @@ public class PlayTests : GameTest
 	{
 		Level(1, 1);
 		Launch();
-		Click(10, 10);
+		Press("pause_off.png");
 		Assert.True(Game.paused);
 		Run("seconds 1");
 		Assert.Equal(0, Time.timeScale);
@@ -151,7 +151,7 @@ public class PlayTests : GameTest
 		Assert.False(Game.paused);
 		Assert.Equal(1, Time.timeScale);
 		Touch("BlueDiamond1");
-		Click(10, 10);
+		Press("pause_off.png");
 		Run("seconds 1");
 		Press("restartStyle");
 		Run("seconds 1.5");
@@ -159,7 +159,7 @@ public class PlayTests : GameTest
 		Assert.True(GameObject.Find("BlueDiamond1").active);
 		Assert.Equal(1, Time.timeScale);
 		Launch();
-		Click(10, 10);
+		Press("pause_off.png");
 		Run("seconds 1");
 		Press("menuStyle");
 		Run("seconds 2");
@@ -171,14 +171,15 @@ public class PlayTests : GameTest
 	public void BirdViewOnceARunAndHelpDuringLaunch()
 	{
 		Level(1, 1);
-		Click(1014, 758);   // the help button closes the card...
+		Press("help_off.png");   // the help button closes the card...
 		Assert.False(Game.helpShowed);
-		Click(1014, 758);   // ...and opens it again
+		Run("seconds 1");
+		Press("help.png");       // ...and opens it again
 		Assert.True(Game.helpShowed);
 		Run("seconds 1");
 		Launch();
 		Assert.True(Showing("bird_off.png"));
-		Click(1014, 10);
+		Press("bird_off.png");
 		Assert.True(Showing("bird_on.png"));
 		Run("seconds 10");
 		Assert.False(Showing("bird_off.png"));

@@ -1,6 +1,6 @@
 // Stand-in for the UIToolkit HUD plug-in: the UI component (its Awake makes the first toolkit),
-// UIToolkit.addSprite and UISprite, placed by fractions of the screen. Nothing is drawn; the host
-// prints the sprites that are on screen.
+// UIToolkit.addSprite and UISprite, placed by fractions of the screen, each a blank 32 x 32
+// placeholder. Nothing is drawn; the host prints the sprites that are on screen.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -27,7 +27,7 @@ public class UIToolkit
 public class UISprite
 {
 	public string name;
-	public float width = 64, height = 64;
+	public float width = 32, height = 32;
 	// Top-left corner in screen pixels, y down.
 	public float x, y;
 
