@@ -120,7 +120,7 @@ public static class Host
 		else
 		{
 			Vector3 point = ball.transform.position - new Vector3(0, ball.GetComponent<MeshFilter>().mesh.bounds.size.y / 2 * ball.transform.localScale.y, 0);
-			Collision onObject = Hit(point, ballCollider), onBall = Hit(point, other);
+			Collision onObject = Hit(point, ballCollider, enter), onBall = Hit(point, other, enter);
 			foreach (string message in enter ? new[] { "OnCollisionEnter", "OnCollisionStay" } : new[] { "OnCollisionExit" })
 			{
 				foreach (Component c in go.GetComponents<Component>()) Engine.Send(c, message, onObject);
@@ -130,10 +130,11 @@ public static class Host
 		Frames(1);
 	}
 
-	static Collision Hit(Vector3 point, Collider other)
+	// As in the engine, an exit carries no contact points, only the collider left.
+	static Collision Hit(Vector3 point, Collider other, bool enter)
 	{
 		Vector3 velocity = StaticManager.superSphereRigidbody.velocity;
-		return new Collision { relativeVelocity = velocity, contacts = new[] { new ContactPoint { point = point, otherCollider = other } } };
+		return new Collision { relativeVelocity = velocity, collider = other, contacts = enter ? new[] { new ContactPoint { point = point, otherCollider = other } } : new ContactPoint[0] };
 	}
 
 	static void Show()

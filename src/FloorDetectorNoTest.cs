@@ -31,12 +31,11 @@ public class FloorDetectorNoTest : MonoBehaviour, FloorColliderInterface
 	
 	void OnCollisionExit ( Collision collisionInfo){
 		if(setFloorProperties){
-			foreach(ContactPoint contact in collisionInfo.contacts){
-				if(contact.otherCollider.tag.Equals(superSphereTag)){
-					// Exit is only forwarded after this floor has been reported, so leaving an
-					// unreported floor does not put the top in the air.
-					spinningScript.setOnAir();
-				}
+			// An exit carries no contact points, so the collider left tells the ball.
+			if(collisionInfo.collider.tag.Equals(superSphereTag)){
+				// Exit is only forwarded after this floor has been reported, so leaving an
+				// unreported floor does not put the top in the air.
+				spinningScript.setOnAir();
 			}
 		}
 	}

@@ -28,10 +28,9 @@ public class FloorDetectorWithTest : MonoBehaviour, FloorColliderInterface
 	
 	void OnCollisionExit ( Collision collisionInfo){
 		if(setFloorProperties){
-			foreach(ContactPoint contact in collisionInfo.contacts){
-				if(contact.otherCollider.tag.Equals(superSphereTag)){
-					spinningScript.setOnAir();
-				}
+			// An exit carries no contact points, so the collider left tells the ball.
+			if(collisionInfo.collider.tag.Equals(superSphereTag)){
+				spinningScript.setOnAir();
 			}
 		}
 	}

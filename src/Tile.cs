@@ -50,8 +50,9 @@ public class Tile : MonoBehaviour, FloorColliderInterface {
 	}
 	
 	public void OnCollisionExit (Collision collisionInfo) {
-		// Only the tile that last set floor properties may mark the ball as airborne.
-		if(setFloorProperties && collisionInfo.contacts.Length > 0 && collisionInfo.contacts[0].otherCollider.tag == "superSphere"){
+		// Only the tile that last set floor properties may mark the ball as airborne. An exit
+		// carries no contact points, so the collider left tells the ball.
+		if(setFloorProperties && collisionInfo.collider.tag == "superSphere"){
 			spinningScript.setOnAir();
 			setFloorProperties = false;
 		

@@ -60,6 +60,15 @@ public class PlayTests : GameTest
 		float energy = Energy;
 		Run("seconds 1");
 		Assert.Equal(energy - 5, Energy, 0.2f);
+		Run("leave Floor");           // the air's drag
+		Assert.Equal(0.5f, StaticManager.superSphereRigidbody.drag);
+		foreach (string floor in new[] { "PlaneLeft", "Ramp" })
+		{
+			Run("touch " + floor);
+			Assert.False(Top.isOnAir());
+			Run("leave " + floor);
+			Assert.True(Top.isOnAir(), floor);
+		}
 		Run("touch Floor 2.5 0.5");   // oil
 		Assert.Equal(0, StaticManager.superSphereRigidbody.drag);
 		Assert.True(Top.oilSplash.particleEmitter.emit);

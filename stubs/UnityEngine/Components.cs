@@ -209,6 +209,7 @@ namespace UnityEngine
 	public class Collision
 	{
 		public ContactPoint[] contacts = new ContactPoint[0];
+		public Collider collider;
 		public Vector3 relativeVelocity;
 	}
 
