@@ -169,6 +169,7 @@ public class Credits : MonoBehaviour {
 			if(testSequence[testSequenceIndex] == 0)
 			{
 				setTestMode();
+				testSequenceIndex = 0;
 			}
 		}
 		

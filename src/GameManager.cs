@@ -1327,10 +1327,10 @@ public class GameManager : MonoBehaviour
 				textStyle.normal.textColor = new Color(1.0f, 1.0f, 1.0f);
 				GUI.Label(new Rect(screenWidth-mathsTargetX-1, mathsTargetY-1, mathsTargetW, mathsRoundH),  "TARGET: "+StaticManager.mathsManager.operationSolution, textStyle);
 
-				textStyle.normal.textColor = new Color(2.0f/255.0f, 137.0f/255.0f, 1.0f);
+				textStyle.normal.textColor = new Color(0.0f, 0.0f, 0.0f);
 				GUI.Label(new Rect(screenWidth-mathsTargetX+2, mathsTargetY+2, mathsTargetW, mathsRoundH),  "TARGET: "+StaticManager.mathsManager.operationSolution, textStyle);
 				
-				textStyle.normal.textColor = new Color(0.0f, 0.0f, 0.0f);
+				textStyle.normal.textColor = new Color(2.0f/255.0f, 137.0f/255.0f, 1.0f);
 				GUI.Label(new Rect(screenWidth-mathsTargetX, mathsTargetY, mathsTargetW, mathsRoundH),  "TARGET: "+StaticManager.mathsManager.operationSolution, textStyle);
 				
 				textStyle.normal.textColor = new Color(1.0f, 1.0f, 1.0f);

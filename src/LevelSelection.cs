@@ -131,7 +131,7 @@ public class LevelSelection : MonoBehaviour
 		// Places the button at the right screen edge, beyond the 1024 design width when there are
 		// side bands.
 		buttonSpinSelectionX = (int)(1024 - buttonSpinSelectionWidth + offsetWidth/screenScale);
-		buttonSpinSelectionY = (int)-offsetHeight;
+		buttonSpinSelectionY = (int)(-offsetHeight/screenScale);
 		
 		// Starts to the left of the visible screen edge and slides to the top-right corner.
 		buttonSpinSelectionPos = new Rect(-offsetWidth/screenScale - buttonSpinSelectionWidth, 768, buttonSpinSelectionWidth, buttonSpinSelectionHeight );

@@ -106,6 +106,7 @@ public class MagicBox : MonoBehaviour {
 		{
 			if(selfAnimation.isPlaying)
 				selfAnimation.Stop();
+			StopAllCoroutines();
 				
 			// Samples frame 0 to undo the rise and spin of a previous use.
 			gameObject.SampleAnimation(selfAnimation.clip, 0); 

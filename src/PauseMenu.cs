@@ -78,7 +78,7 @@ public class PauseMenu : MonoBehaviour {
 		// The world and level digits end 53 units below the top edge of the texture, on its right
 		// side.
 		worldFinalPos = new Rect(512+(pauseTexture.width/2f)-125,384-(pauseTexture.height/2f)+53,50,50);
-		levelInitialPos = new Rect(512+(pauseTexture.width/2f)-25,768+(offsetHeight/screenScale)+50+153,50,50);
+		levelInitialPos = new Rect(512+(pauseTexture.width/2f)+25,768+(offsetHeight/screenScale)+50+153,50,50);
 		levelPos = new Rect(512+(pauseTexture.width/2f)+25,768+(offsetHeight/screenScale)+50+153,50,50);
 		levelFinalPos = new Rect(512+(pauseTexture.width/2f)+25,384-(pauseTexture.height/2f)+53,50,50);
 

@@ -270,7 +270,7 @@ public class Spinning : MonoBehaviour, FloorColliderInterface
 				spinModelRigidbody.isKinematic = false;
 				// On falling, physics takes over. The spin is given about the model's own up axis,
 				// and the sphere's velocity is carried over so the fall keeps its momentum.
-				spinModelRigidbody.angularVelocity = spinModelTransform.InverseTransformDirection(Vector3.up) * 10;
+				spinModelRigidbody.angularVelocity = spinModelTransform.TransformDirection(Vector3.up) * 10;
 				spinModelRigidbody.velocity = superSphereRigidbody.velocity;
 				shadowRenderer.enabled = false;
 				spinModelRenderer.sharedMaterial.SetFloat ("_Blend", 0);

@@ -84,9 +84,6 @@
 			textNumberYellowDiamonds2 = new Rect( initialCounterX+45, initialCounterY, 96,96);
 			textNumberYellowDiamonds3 = new Rect( initialCounterX+45*2, initialCounterY, 96,96);
 					
-			// Starts off the left edge even on wide screens, but offsetWidth is still zero when
-			// this runs, so only the fixed -346 applies.
-			yellowInitialPos = new Rect(-96 - offsetWidth - 250, initialCounterY, 96,96 );
 			yellowFinalPos = new Rect( initialCounterX-96*2, initialCounterY, 96,96 );
 					
 			if(StaticManager.gameManagerScript.gameType == GameType.survival){
@@ -121,6 +118,8 @@
 			
 			scaledMatrix.SetTRS(new Vector3(offsetWidth, offsetHeight, 0), Quaternion.identity, new Vector3(screenScale,screenScale,1));
 			
+			// Starts off the left edge even on wide screens, once offsetWidth is known.
+			yellowInitialPos = new Rect(-96 - offsetWidth - 250, initialCounterY, 96,96 );
 			
 			StartCoroutine(centralCoroutine());
 	

@@ -17,8 +17,9 @@ public class floorElevation : MonoBehaviour {
 	}
 	
 	void Start () {
-		// Contacts below 90% of the scaled height are side hits and are not forwarded.
-		height=transform.localScale.z*0.9f;
+		// Contacts below 90% of the scaled height above the block's base, in world units, are side
+		// hits and are not forwarded.
+		height=transform.position.y+transform.lossyScale.z*0.9f;
 	}
 	
 	void OnCollisionStay(Collision collisionInfo) {
