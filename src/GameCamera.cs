@@ -78,8 +78,8 @@ public class GameCamera : MonoBehaviour {
 	
 	private float sinB;
 	private float cosB;
-	private float cosA90;
-	private float sinA90;
+	private float cosA;
+	private float sinA;
 	private float time;
 	private float onTime;
 	private float offTime;
@@ -192,9 +192,9 @@ public class GameCamera : MonoBehaviour {
 		// Bird angles must fall in 0 to 359 or the table lookup throws.
 		sinB=sin[(int)birdBeta];
 		cosB=cos[(int)birdBeta];
-		cosA90=cos[(int)birdAlpha];
-		sinA90=sin[(int)birdAlpha];
-		offset=new Vector3(cosA90*sinB*birdRadius,cosB*birdRadius,sinA90*sinB*birdRadius);
+		cosA=cos[(int)birdAlpha];
+		sinA=sin[(int)birdAlpha];
+		offset=new Vector3(cosA*sinB*birdRadius,cosB*birdRadius,sinA*sinB*birdRadius);
 	}
 	
 	/// <summary>
@@ -307,11 +307,11 @@ public class GameCamera : MonoBehaviour {
 		sinB=sin[(int)beta];
 		cosB=cos[(int)beta];
 		// Alpha is not wrapped: values outside 0 to 359 would index outside the tables.
-		cosA90=cos[(int)alpha];
-		sinA90=sin[(int)alpha];
+		cosA=cos[(int)alpha];
+		sinA=sin[(int)alpha];
 		// Spherical to Cartesian; e.g. alpha 270, beta 45, radius 50 gives roughly (0, 35.4,
 		// -35.4).
-		offset=new Vector3(cosA90*sinB*radius,cosB*radius,sinA90*sinB*radius);
+		offset=new Vector3(cosA*sinB*radius,cosB*radius,sinA*sinB*radius);
 	}
 	
 }

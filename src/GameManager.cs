@@ -233,15 +233,15 @@ public class GameManager : MonoBehaviour
 	private int					racingCounterYCurrentLabel = 46;
 	private int					racingCounterWCurrentLabel = 114;
 	
-	private string				text1 = "You have unlocked the\nSurvival minigame.";
-	private string				text2 = "You have unlocked the\nMaths minigame.";
-	private string				text8 = "You have unlocked new circuits\nin the Racing minigame.";
-	private string				text3 = "Get 30 yellow diamonds to unlock\nnew circuits in the Racing minigame.";
-	private string				text4 = "Get 30 yellow diamonds to\nunlock the Jungle world.";
-	private string				text5 = "Get 30 yellow diamonds to\nunlock the Moon world.";
+	private string				survivalUnlockedText = "You have unlocked the\nSurvival minigame.";
+	private string				mathsUnlockedText = "You have unlocked the\nMaths minigame.";
+	private string				racingCircuitsUnlockedText = "You have unlocked new circuits\nin the Racing minigame.";
+	private string				racingCircuitsHintText = "Get 30 yellow diamonds to unlock\nnew circuits in the Racing minigame.";
+	private string				jungleWorldHintText = "Get 30 yellow diamonds to\nunlock the Jungle world.";
+	private string				moonWorldHintText = "Get 30 yellow diamonds to\nunlock the Moon world.";
 	
-	private string				text6 = "Get 20 yellow diamonds to\nunlock the Survival minigame.";
-	private string				text7 = "Get 18 yellow diamonds to\nunlock the Maths minigame.";
+	private string				survivalHintText = "Get 20 yellow diamonds to\nunlock the Survival minigame.";
+	private string				mathsHintText = "Get 18 yellow diamonds to\nunlock the Maths minigame.";
 	
 	// Mathematical
 	
@@ -1379,22 +1379,22 @@ public class GameManager : MonoBehaviour
 		{
 			int tmpYellowDiamonds = 0;
 			int tmpYellowDiamondsFinalScore = 0;
-			int tmpRedDiamonds = 0;
+			int tmpStoredYellowDiamonds = 0;
 			
 			tmpYellowDiamonds = DataManager.getYellowDiamondsWorld (currentWorld);
-			tmpRedDiamonds = DataManager.getCollectedYellowDiamonds(currentWorld, currentLevel);
+			tmpStoredYellowDiamonds = DataManager.getCollectedYellowDiamonds(currentWorld, currentLevel);
 			
 			// -1 from DataManager means no count is stored yet for this level, treated as zero.
-			if(tmpRedDiamonds == -1)
-				tmpRedDiamonds = 0;
+			if(tmpStoredYellowDiamonds == -1)
+				tmpStoredYellowDiamonds = 0;
 			
 			// Only improvement over this level's stored count adds to the world total. For
 			// example, world total 18, stored 1 and collected 3 give 18-1+3=20. Collecting fewer
 			// than before keeps the total.
-			if(tmpRedDiamonds >= collectedYellowDiamonds)
+			if(tmpStoredYellowDiamonds >= collectedYellowDiamonds)
 				tmpYellowDiamondsFinalScore = tmpYellowDiamonds;
 			else
-				tmpYellowDiamondsFinalScore = tmpYellowDiamonds - tmpRedDiamonds + collectedYellowDiamonds;
+				tmpYellowDiamondsFinalScore = tmpYellowDiamonds - tmpStoredYellowDiamonds + collectedYellowDiamonds;
 			
 			// Unlock new game
 			if(currentWorld == 1)
@@ -1403,27 +1403,27 @@ public class GameManager : MonoBehaviour
 				// below it: 20 yellow in world 1 and 18 in world 2 unlock minigames, and 30
 				// unlocks the next world or circuits. Beyond all thresholds no banner appears.
 				if(tmpYellowDiamondsFinalScore < 20)
-					showInfoPanel(text6);
+					showInfoPanel(survivalHintText);
 				else if(tmpYellowDiamonds < 20 && tmpYellowDiamondsFinalScore >= 20)
-					showInfoPanel(text1);
+					showInfoPanel(survivalUnlockedText);
 				else if(tmpYellowDiamondsFinalScore < 30)
-					showInfoPanel(text4);
+					showInfoPanel(jungleWorldHintText);
 			}
 			else if(currentWorld == 2)
 			{
 				if(tmpYellowDiamondsFinalScore < 18)
-					showInfoPanel(text7);
+					showInfoPanel(mathsHintText);
 				else if(tmpYellowDiamonds < 18 && tmpYellowDiamondsFinalScore >= 18)
-					showInfoPanel(text2);
+					showInfoPanel(mathsUnlockedText);
 				else if(tmpYellowDiamondsFinalScore < 30)
-					showInfoPanel(text5);
+					showInfoPanel(moonWorldHintText);
 			}
 			else if(currentWorld == 3)
 			{
 				if(tmpYellowDiamondsFinalScore < 30)
-					showInfoPanel(text3);
+					showInfoPanel(racingCircuitsHintText);
 				else if(tmpYellowDiamonds < 30 && tmpYellowDiamondsFinalScore >= 30)
-					showInfoPanel(text8);
+					showInfoPanel(racingCircuitsUnlockedText);
 			}
 
 			// Set new yellow diamonds

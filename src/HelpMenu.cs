@@ -10,7 +10,7 @@ public class HelpMenu : MonoBehaviour
 
 	private Texture2D helpTexture;
 	private int helpWidth = 921;
-	private int helpEight = 522;
+	private int helpHeight = 522;
 	private float offsetWidth;
 	private float offsetHeight;
 	private Rect helpPos;
@@ -55,10 +55,10 @@ public class HelpMenu : MonoBehaviour
 	IEnumerator centralCoroutine() {
 		// Starts 50 units below the canvas plus the bottom letterbox band (converted to canvas
 		// units), so the card begins fully off screen.
-		helpInitialPos = new Rect((1024f-helpWidth)/2f,768f+(offsetHeight/screenScale)+50,helpWidth,helpEight);
-		helpPos = new Rect((1024f-helpWidth)/2f,768f+(offsetHeight/screenScale)+50,helpWidth,helpEight);
+		helpInitialPos = new Rect((1024f-helpWidth)/2f,768f+(offsetHeight/screenScale)+50,helpWidth,helpHeight);
+		helpPos = new Rect((1024f-helpWidth)/2f,768f+(offsetHeight/screenScale)+50,helpWidth,helpHeight);
 		// Centred end position: x = (1024-921)/2 = 51.5, y = (768-522)/2 = 123.
-		helpFinalPos = new Rect((1024f-helpWidth)/2f,(768-helpEight)/2f,helpWidth,helpEight);
+		helpFinalPos = new Rect((1024f-helpWidth)/2f,(768-helpHeight)/2f,helpWidth,helpHeight);
 
 		// the animation
 		iTween.ValueTo(gameObject,iTween.Hash("from",helpInitialPos,"to",helpFinalPos,
