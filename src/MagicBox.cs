@@ -141,8 +141,8 @@ public class MagicBox : MonoBehaviour {
 			if(tmpUpped < tmpUp)
 			{
 				tmpDeltaUp = Mathf.Min(tmpUp * tmpDeltaTime / tmpAnimationTime, tmpUp - tmpUpped);
-				tmpUpped += tmpDeltaUp
-;				selfTransform.Translate(Vector3.up * tmpDeltaUp);
+				tmpUpped += tmpDeltaUp;
+				selfTransform.Translate(Vector3.up * tmpDeltaUp);
 			}
 			
 			yield return null;

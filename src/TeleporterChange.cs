@@ -20,11 +20,11 @@ public class TeleporterChange : MonoBehaviour {
 		
 		teleportersScripts = new Teleporter[teleporters.Length];
 		for(int i = 0; i < teleporters.Length; i++){
-			teleportersScripts[i] = (Teleporter) teleporters[i].GetComponent<Teleporter>();
+			teleportersScripts[i] = teleporters[i].GetComponent<Teleporter>();
 			
 		}
-		finalTeleporterScript = (Teleporter) finalTeleporter.GetComponent<Teleporter>();
-		initialTeleporterScript = (Teleporter) initialTeleporter.GetComponent<Teleporter>();
+		finalTeleporterScript = finalTeleporter.GetComponent<Teleporter>();
+		initialTeleporterScript = initialTeleporter.GetComponent<Teleporter>();
 		
 		// Called once here because ModuleManager only raises restart when the module is recycled.
 		restart();

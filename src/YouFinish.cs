@@ -238,7 +238,7 @@
 						showNumber2 = true;
 						showNumber3 = false;
 						
-						number1 = numbers[(int)number/10];
+						number1 = numbers[number/10];
 						
 						number2 = numbers[number%10];
 				
@@ -250,9 +250,9 @@
 						
 						newNumber = number%1000;
 						
-						number1 = numbers[(int)newNumber/100];
+						number1 = numbers[newNumber/100];
 						
-						number2 = numbers[(int)(newNumber%100)/10];
+						number2 = numbers[(newNumber%100)/10];
 						
 						number3 = numbers[newNumber%10];
 				
