@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 to 15: racing, survival and maths.
+// The racing, survival and maths games.
 public class GamesTests : GameTest
 {
 	void Circuit(int circuit)

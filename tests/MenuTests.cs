@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 6: the menus.
+// The menus.
 public class MenuTests : GameTest
 {
 	[Fact]

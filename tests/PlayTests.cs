@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 to 12: a level, from its launch to its end.
+// A level, from its launch to its end.
 public class PlayTests : GameTest
 {
 	Vector3 Velocity { get { return StaticManager.superSphereRigidbody.velocity; } }

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 16, and the rules the saved progress rests on.
+// Saved progress and the rules it rests on.
 public class SaveTests : GameTest
 {
 	void PassLevel(params string[] yellows)
