@@ -413,7 +413,7 @@ public static class DataManager {
 	}
 	public static float getSensitivity(){
 		// Default sensitivity is 0.4.
-		return PlayerPrefs.GetFloat ("SENSITIVITY", 0.4f);
+		return PlayerPrefs.GetFloat ("SENSITIVITY", InputManager.sensitivityNormal);
 	}
 	
 	public static void setMusic(bool music){

@@ -18,8 +18,8 @@ public class GameManager : MonoBehaviour
 	public int					collectedYellowDiamonds;
 	private int					collectedRacingDiamonds;
 
-	private UIElement[]			blueDiamondsUI = new UIElement[5];
-	private UIElement[]			yellowDiamondsUI = new UIElement[3];
+	private UIElement[]			blueDiamondsUI = new UIElement[maxBlueDiamonds];
+	private UIElement[]			yellowDiamondsUI = new UIElement[maxYellowDiamonds];
 
 	public int					collectedYellowDiamondsSurvival;
 	private UIElement			survivalCounter;
@@ -1385,7 +1385,7 @@ public class GameManager : MonoBehaviour
 			tmpStoredYellowDiamonds = DataManager.getCollectedYellowDiamonds(currentWorld, currentLevel);
 			
 			// -1 from DataManager means no count is stored yet for this level, treated as zero.
-			if(tmpStoredYellowDiamonds == -1)
+			if(tmpStoredYellowDiamonds == DataManager.yellowDiamondsWhenLevelNotCompleted)
 				tmpStoredYellowDiamonds = 0;
 			
 			// Only improvement over this level's stored count adds to the world total. For

@@ -297,7 +297,7 @@ public class GameSelection : MonoBehaviour {
 		GUI.matrix = scaledMatrix;
 		GUI.DrawTexture(indicatorRect1, indicatorTexture1);
 		GUI.DrawTexture(indicatorRect2, indicatorTexture2);
-		for (int i=0;i<4;i++) {
+		for (int i=0;i<numberButtons;i++) {
 			if (locked[i]) {
 				GUI.DrawTexture(textureRects[i],LockedTexture[i]);
 			}
@@ -360,7 +360,7 @@ public class GameSelection : MonoBehaviour {
 		// While held, the selection follows the finger. Leaving a card clears the selection only
 		// if that card was the selected one.
 		if (touch) {
-			for (int i=0;i<4;i++) {
+			for (int i=0;i<numberButtons;i++) {
 				if (!locked[i] && textureRects[i].Contains(c)) {
 					SelectedLevel(i);
 				}
@@ -391,7 +391,7 @@ public class GameSelection : MonoBehaviour {
 	private void preSelectLevel (Vector2 c) {
 		// Records the unlocked card under the press. A press on a locked card only shows a message
 		// and never selects it.
-		for (int i=0;i<4;i++) {
+		for (int i=0;i<numberButtons;i++) {
 			if (!locked[i] && textureRects[i].Contains(c)) {
 				this.preSelectedLevel = i;
 			}

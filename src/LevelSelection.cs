@@ -163,7 +163,7 @@ public class LevelSelection : MonoBehaviour
 		yellowDiamondsInLevel = DataManager.getCollectedYellowDiamonds(currentWorld,1);
 		// A return of -1 means no record for that level, so the next tile stays locked; the lookup
 		// for level n unlocks index n, meaning tile n+1.
-		if(yellowDiamondsInLevel != -1)
+		if(yellowDiamondsInLevel != DataManager.yellowDiamondsWhenLevelNotCompleted)
 		{	
 			levelLocked[1] = false;			
 		}
@@ -194,7 +194,7 @@ public class LevelSelection : MonoBehaviour
 			// Queries level l+1 for index l's diamonds and for index l+1's lock state.
 			yellowDiamondsInLevel = DataManager.getCollectedYellowDiamonds(currentWorld,l+1);
 			
-			if(yellowDiamondsInLevel != -1)
+			if(yellowDiamondsInLevel != DataManager.yellowDiamondsWhenLevelNotCompleted)
 			{	
 				levelLocked[l+1] = false;			
 			}
@@ -229,7 +229,7 @@ public class LevelSelection : MonoBehaviour
 		//LEVEL BONUS
 		yellowDiamondsInLevel = DataManager.getCollectedYellowDiamonds(currentWorld,numberLevels);
 		// The bonus level's result sets no lock state; only its diamonds are counted.
-		if(yellowDiamondsInLevel == -1)
+		if(yellowDiamondsInLevel == DataManager.yellowDiamondsWhenLevelNotCompleted)
 		{	
 			yellowDiamondsInLevel = 0;
 		}

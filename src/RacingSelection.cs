@@ -102,7 +102,7 @@ public class RacingSelection : MonoBehaviour {
 		
 		// The last four circuits stay locked until world 3 holds at least 30 yellow diamonds.
 		bool full = (DataManager.getYellowDiamondsWorld(3) >= 30);
-		for(int i=0; i<8; i++)
+		for(int i=0; i<numberCircuits; i++)
 		{
 			levelLocked[i] = false;
 			if(!full)

@@ -116,17 +116,17 @@ public class Settings : MonoBehaviour {
 		
 		// Exact float comparison against the three values this screen stores; any other stored
 		// value leaves the field defaults unchanged, with Low shown as active.
-		if (sensitivity == 0.6f) {
+		if (sensitivity == InputManager.sensitivityLow) {
 			sensitivityLowActive = true;
 			sensitivityNormalActive = false;
 			sensitivityHightActive = false;
 		}
-		else if (sensitivity == 0.4f) {
+		else if (sensitivity == InputManager.sensitivityNormal) {
 			sensitivityLowActive = false;
 			sensitivityNormalActive = true;
 			sensitivityHightActive = false;
 		}
-		else if (sensitivity == 0.2f) {
+		else if (sensitivity == InputManager.sensitivityHight) {
 			sensitivityLowActive = false;
 			sensitivityNormalActive = false;
 			sensitivityHightActive = true;
@@ -261,8 +261,8 @@ public class Settings : MonoBehaviour {
 				StaticManager.buttonAudioMenu.Play();
 				// Low sensitivity is the largest value, 0.6, and High the smallest, 0.2;
 				// getSettingsParams relies on these same three exact values.
-				InputManager.setSensitivity(0.6f);
-				DataManager.setSensitivity(0.6f);
+				InputManager.setSensitivity(InputManager.sensitivityLow);
+				DataManager.setSensitivity(InputManager.sensitivityLow);
 				sensitivityLowActive = true;
 				sensitivityNormalActive = false;
 				sensitivityHightActive = false;
@@ -274,8 +274,8 @@ public class Settings : MonoBehaviour {
 		} else {
 			if (GUI.Button (new Rect(450f + (buttonSizeX+5), 250 + (108f-buttonSizeY)/2, buttonSizeX, buttonSizeY), new GUIContent(), sensitivityNormal) && !buttonPresed) {
 				StaticManager.buttonAudioMenu.Play();
-				InputManager.setSensitivity(0.4f);
-				DataManager.setSensitivity(0.4f);
+				InputManager.setSensitivity(InputManager.sensitivityNormal);
+				DataManager.setSensitivity(InputManager.sensitivityNormal);
 				sensitivityLowActive = false;
 				sensitivityNormalActive = true;
 				sensitivityHightActive = false;
@@ -287,8 +287,8 @@ public class Settings : MonoBehaviour {
 		} else {
 			if (GUI.Button (new Rect(450f + (buttonSizeX+5)*2, 250 + (108f-buttonSizeY)/2, buttonSizeX, buttonSizeY), new GUIContent(), sensitivityHight) && !buttonPresed) {
 				StaticManager.buttonAudioMenu.Play();
-				InputManager.setSensitivity(0.2f);
-				DataManager.setSensitivity(0.2f);
+				InputManager.setSensitivity(InputManager.sensitivityHight);
+				DataManager.setSensitivity(InputManager.sensitivityHight);
 				sensitivityLowActive = false;
 				sensitivityNormalActive = false;
 				sensitivityHightActive = true;

@@ -184,7 +184,7 @@ public class SpinSelection : MonoBehaviour {
 
 	void preSelectWorld(Vector2 c){
 		// A press outside all three tiles leaves the previous preSelectedWorld value unchanged.
-		for (int cont = 0; cont<3; cont++) {
+		for (int cont = 0; cont<numberSpins; cont++) {
 			if (textureRects [cont].Contains (c))
 				preSelectedWorld = cont;
 		}

@@ -7,11 +7,11 @@ using UnityEngine;
 public class WorldSelection : MonoBehaviour {
 	public Texture2D BackgroundTexture;
 		
-	public Texture2D[] texturesOn = new Texture2D[3];
-	public Texture2D[] texturesOff = new Texture2D[3];	
-	public bool[] worldLocked = new bool[3];
+	public Texture2D[] texturesOn = new Texture2D[numberWorlds];
+	public Texture2D[] texturesOff = new Texture2D[numberWorlds];	
+	public bool[] worldLocked = new bool[numberWorlds];
 	
-	private Rect[] textureRects = new Rect[3];
+	private Rect[] textureRects = new Rect[numberWorlds];
 	private int selectedWorldIndex = -1;
 	
 	private Vector2 c;  
@@ -64,7 +64,7 @@ public class WorldSelection : MonoBehaviour {
 			yellowDiamond = DataManager.getCollectedYellowDiamonds(1, i + 1);
 			// -1 means a level with no record, which locks the next world regardless of diamonds
 			// collected.
-			if(yellowDiamond == -1){
+			if(yellowDiamond == DataManager.yellowDiamondsWhenLevelNotCompleted){
 				worldLocked[1] = true;
 				break;
 			}else{
@@ -78,7 +78,7 @@ public class WorldSelection : MonoBehaviour {
 		sum = 0;
 		for(int i = 0; i < levelsWorldJungle; i++){
 			yellowDiamond = DataManager.getCollectedYellowDiamonds(2, i + 1);
-			if(yellowDiamond == -1){
+			if(yellowDiamond == DataManager.yellowDiamondsWhenLevelNotCompleted){
 				worldLocked[2] = true;
 				break;
 			}else{
