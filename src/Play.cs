@@ -210,8 +210,8 @@ public class Play : MonoBehaviour
     /// on; calling this twice restores the original look.
     /// </summary>
     private void setTestMode ()
-	{	Texture2D aux01 = myStyle.normal.background;
-		Texture2D aux02 = myStyle.active.background;
+	{	Texture2D normalBackground = myStyle.normal.background;
+		Texture2D activeBackground = myStyle.active.background;
 		if (StaticManager.gameManagerScript.testMode) 
 		{
 			StaticManager.gameManagerScript.setTestingMode(false);
@@ -220,9 +220,9 @@ public class Play : MonoBehaviour
 		{
 			StaticManager.gameManagerScript.setTestingMode(true);
 		}
-		myStyle.normal.background = aux02;
-		myStyle.active.background=aux01;
-		myStyle.focused.background=aux01;	
+		myStyle.normal.background = activeBackground;
+		myStyle.active.background=normalBackground;
+		myStyle.focused.background=normalBackground;	
 	}
 	
 	void OnGUI ()
